@@ -38,7 +38,7 @@ namespace SOLVITIX
             this.mShopItemFree = null;
         }
 
-        public void Init(System.Action _onBuyCallback)
+        public void Init(System.Action _onBuyCallback = null)
         {
             base.Init(false, null);
 

@@ -49,6 +49,8 @@ namespace SOLVITIX
 		protected override void OnInit()
 		{
 			mTransform = base.transform;
+			if (mState == eSTATE.TERMS && PlayerPrefs.GetInt("terms_use", 0) == 1)
+				mState = eSTATE.LOGO;
 		}
 
 		protected override void OnFree()

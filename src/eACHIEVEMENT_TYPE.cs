@@ -1,0 +1,7 @@
+namespace SOLVITIX
+{
+	public enum eACHIEVEMENT_TYPE
+	{
+		BUY_GOLD
+	}
+}

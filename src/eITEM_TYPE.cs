@@ -1,0 +1,9 @@
+namespace SOLVITIX
+{
+	public enum eITEM_TYPE
+	{
+		LOCKON,
+		BOMB,
+		METEO
+	}
+}

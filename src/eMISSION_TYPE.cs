@@ -1,0 +1,25 @@
+namespace SOLVITIX
+{
+	public enum eMISSION_TYPE
+	{
+		RED,
+		YELLOW,
+		BLUE,
+		GREEN,
+		PURPLE,
+		MARBLE,
+		RED_MAGIC,
+		YELLOW_MAGIC,
+		BLUE_MAGIC,
+		GREEN_MAGIC,
+		PURPLE_MAGIC,
+		MARBLE_MAGIC,
+		SCORE,
+		BLACK,
+		FAIRY,
+		CHAMELEON,
+		BARRIER,
+		IRON,
+		STONE
+	}
+}

@@ -1,0 +1,8 @@
+namespace SOLVITIX
+{
+	public enum ePLATFORM_TYPE
+	{
+		device,
+		google
+	}
+}
