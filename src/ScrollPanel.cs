@@ -37,6 +37,11 @@ namespace SOLVITIX
 			{
 				if (GetComponentInParent<WND>() != WNDMgr.Instance.GetFocusWND())
 					return;
+				// Only presses inside the view, which hangs mViewHeight down from the content's top.
+				float top = mContent.position.y - mPosY;
+				float y = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;
+				if (y > top || y < top - mViewHeight)
+					return;
 				IsPress = true;
 				IsDrag = false;
 				mPressPos = Input.mousePosition;
@@ -47,8 +52,7 @@ namespace SOLVITIX
 			if (!IsPress)
 				return;
 
-			float dy = Input.mousePosition.y - mPressPos.y;
-			if (!IsDrag && Mathf.Abs(dy) > EventSystem.current.pixelDragThreshold)
+			if (!IsDrag && (Input.mousePosition - mPressPos).magnitude >= EventSystem.current.pixelDragThreshold)
 				IsDrag = true;
 			if (IsDrag)
 				SetPosY(mPressPosY + Camera.main.ScreenToWorldPoint(Input.mousePosition).y - Camera.main.ScreenToWorldPoint(mPressPos).y);

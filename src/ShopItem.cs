@@ -21,6 +21,9 @@ namespace SOLVITIX
         private GameObject mBuyButton;
 
         [SerializeField]
+        private Text mTextCost;
+
+        [SerializeField]
         private GameObject mFreeButton;
 
         private int IDX { get; set; }
@@ -82,6 +85,8 @@ namespace SOLVITIX
             if (!string.IsNullOrEmpty(_cost) && !_cost.Equals("0"))
             {
                 this.mBuyButton.SetActive(true);
+
+                this.mTextCost.text = _cost;
             }
             else
             {

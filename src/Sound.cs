@@ -43,6 +43,8 @@ namespace SOLVITIX
 
 		public void PlayEff(AudioClip _clip)
 		{
+			// The source keeps the last effect as its clip, so the scene shows what was played.
+			mEff.clip = _clip;
 			mEff.PlayOneShot(_clip);
 		}
 

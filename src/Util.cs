@@ -28,7 +28,9 @@ namespace SOLVITIX
 			Texture2D tex = new Texture2D(2, 2);
 			if (!tex.LoadImage(File.ReadAllBytes(_filePath)))
 				return null;
-			return Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100f);
+			Sprite sprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100f);
+			sprite.name = Path.GetFileNameWithoutExtension(_filePath);
+			return sprite;
 		}
 
 		public static void Exit()
