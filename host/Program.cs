@@ -56,10 +56,14 @@ public static class Host
 			List<MonoBehaviour> found = WNDMgr.Instance.GetFocusWND().GetComponentsInChildren<MonoBehaviour>().Where(c => c.GetType().Name == type).ToList();
 			if (found.Count == 0)
 				found = Sim.FindAll<MonoBehaviour>().Where(c => c.GetType().Name == type).ToList();
+			if (n >= found.Count)
+				throw new ArgumentException("no active " + type + "#" + n);
 			target = found[n];
 		}
-		MethodInfo info = target.GetType().GetMethods().First(m => m.Name == method && m.GetParameters().Length >= _args.Length
+		MethodInfo info = target.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length >= _args.Length
 			&& m.GetParameters().Skip(_args.Length).All(p => p.IsOptional));
+		if (info == null)
+			throw new MissingMethodException(target.GetType().Name, method);
 		object[] values = info.GetParameters().Select((p, i) => i < _args.Length ? Parse(_args[i], p.ParameterType) : p.DefaultValue).ToArray();
 		info.Invoke(target, values);
 	}
