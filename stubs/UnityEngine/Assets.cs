@@ -43,12 +43,11 @@ namespace UnityEngine
 		float mPixelsPerUnit;
 
 		public Rect rect { get; private set; }
-		public Texture2D texture { get; private set; }
 		public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / mPixelsPerUnit, rect.height / mPixelsPerUnit, 0f));
 
 		public static Sprite Create(Texture2D _texture, Rect _rect, Vector2 _pivot, float _pixelsPerUnit = 100f)
 		{
-			return new Sprite { texture = _texture, rect = _rect, mPixelsPerUnit = _pixelsPerUnit };
+			return new Sprite { rect = _rect, mPixelsPerUnit = _pixelsPerUnit };
 		}
 	}
 

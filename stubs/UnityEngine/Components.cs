@@ -44,7 +44,6 @@ namespace UnityEngine
 
 		public float speed { get; set; } = 1f;
 		public void SetInteger(string _name, int _value) => mInts[_name] = _value;
-		public int GetInteger(string _name) => mInts.TryGetValue(_name, out int v) ? v : 0;
 		public void Play(string _state) => mState = _state;
 	}
 
@@ -85,7 +84,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 ScreenToWorldPoint(Vector3 _p) => new Vector3((_p.x - Screen.width / 2f) / 100f, (_p.y - Screen.height / 2f) / 100f, _p.z);
-		public Vector3 WorldToScreenPoint(Vector3 _p) => ToScreen(_p);
 		internal static Vector3 ToScreen(Vector3 _p) => new Vector3(_p.x * 100f + Screen.width / 2f, _p.y * 100f + Screen.height / 2f, _p.z);
 	}
 }

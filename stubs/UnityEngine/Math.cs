@@ -9,8 +9,6 @@ namespace UnityEngine
 
 		public Vector2(float _x, float _y) => (x, y) = (_x, _y);
 
-		public static Vector2 zero => new Vector2(0f, 0f);
-		public static Vector2 one => new Vector2(1f, 1f);
 		public float magnitude => MathF.Sqrt(x * x + y * y);
 
 		public static Vector2 operator +(Vector2 _a, Vector2 _b) => new Vector2(_a.x + _b.x, _a.y + _b.y);
@@ -32,7 +30,6 @@ namespace UnityEngine
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
 		public static Vector3 back => new Vector3(0f, 0f, -1f);
-		public static Vector3 up => new Vector3(0f, 1f, 0f);
 		public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 
 		public static Vector3 operator +(Vector3 _a, Vector3 _b) => new Vector3(_a.x + _b.x, _a.y + _b.y, _a.z + _b.z);
@@ -42,7 +39,6 @@ namespace UnityEngine
 		public static bool operator ==(Vector3 _a, Vector3 _b) => (_a - _b).magnitude < 1e-5f;
 		public static bool operator !=(Vector3 _a, Vector3 _b) => !(_a == _b);
 
-		public static float Distance(Vector3 _a, Vector3 _b) => (_a - _b).magnitude;
 		public static Vector3 Lerp(Vector3 _a, Vector3 _b, float _t) => _a + (_b - _a) * Mathf.Clamp01(_t);
 
 		// Turns the direction spherically and moves the length linearly, as Unity's does.
@@ -70,8 +66,6 @@ namespace UnityEngine
 
 		public static Color white => new Color(1f, 1f, 1f);
 		public static Color gray => new Color(0.5f, 0.5f, 0.5f);
-		public static Color black => new Color(0f, 0f, 0f);
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
 		public override string ToString() => FormattableString.Invariant($"({r:0.##},{g:0.##},{b:0.##},{a:0.##})");
 	}
 
@@ -102,6 +96,5 @@ namespace UnityEngine
 		public static float Clamp01(float _v) => Clamp(_v, 0f, 1f);
 		public static float Lerp(float _a, float _b, float _t) => _a + (_b - _a) * Clamp01(_t);
 		public static int RoundToInt(float _v) => (int)MathF.Round(_v);
-		public static int FloorToInt(float _v) => (int)MathF.Floor(_v);
 	}
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object _o) => Clone(_o);
 		public static T Instantiate<T>(T _o) where T : Object => (T)Clone(_o);
-		public static void DontDestroyOnLoad(Object _o) { }
 
 		public static void Destroy(Object _o)
 		{
@@ -308,7 +307,6 @@ namespace UnityEngine
 		public Vector3 localScale { get; set; } = Vector3.one;
 		public Vector3 localEulerAngles { get; set; }
 		public Transform parent { get => mParent; set => SetParent(value); }
-		public int childCount => mChildren.Count;
 		public Transform GetChild(int _index) => mChildren[_index];
 
 		// World position through the parents' positions and scales (rotation left out).

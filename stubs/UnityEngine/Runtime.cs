@@ -21,7 +21,6 @@ namespace UnityEngine
 
 		public static int frameCount { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
-		public static float time => (float)sTime;
 		public static float realtimeSinceStartup => (float)sReal;
 		public static float deltaTime => timeScale / 60f;
 		public static float unscaledDeltaTime => 1f / 60f;
@@ -79,7 +78,6 @@ namespace UnityEngine
 		class Store
 		{
 			public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -88,21 +86,17 @@ namespace UnityEngine
 
 		internal static void Load() => sStore = File.Exists(FilePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath)) : new Store();
 		public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(sStore));
-		public static bool HasKey(string _key) => sStore.Ints.ContainsKey(_key) || sStore.Floats.ContainsKey(_key) || sStore.Strings.ContainsKey(_key);
+		public static bool HasKey(string _key) => sStore.Ints.ContainsKey(_key) || sStore.Strings.ContainsKey(_key);
 		public static int GetInt(string _key, int _default = 0) => sStore.Ints.TryGetValue(_key, out int v) ? v : _default;
-		public static float GetFloat(string _key, float _default = 0f) => sStore.Floats.TryGetValue(_key, out float v) ? v : _default;
 		public static string GetString(string _key, string _default = "") => sStore.Strings.TryGetValue(_key, out string v) ? v : _default;
 		public static void SetInt(string _key, int _value) => Set(_key, () => sStore.Ints[_key] = _value);
-		public static void SetFloat(string _key, float _value) => Set(_key, () => sStore.Floats[_key] = _value);
 		public static void SetString(string _key, string _value) => Set(_key, () => sStore.Strings[_key] = _value);
-		public static void DeleteKey(string _key) => Set(_key, null);
 
 		static void Set(string _key, Action _put)
 		{
 			sStore.Ints.Remove(_key);
-			sStore.Floats.Remove(_key);
 			sStore.Strings.Remove(_key);
-			_put?.Invoke();
+			_put();
 			Save();
 		}
 	}
@@ -111,7 +105,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object _message) => Write("" + _message);
-		public static void LogWarning(object _message) => Write("Warning: " + _message);
 		public static void LogError(object _message) => Write("Error: " + _message);
 
 		static void Write(string _line)

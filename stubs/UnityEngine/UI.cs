@@ -18,7 +18,6 @@ namespace UnityEngine.UI
 		[SerializeField] Font m_Font;
 
 		public string text { get => m_Text; set => m_Text = value; }
-		public int fontSize { get => m_FontSize; set => m_FontSize = value; }
 		public Font font { get => m_Font; set => m_Font = value; }
 		string[] Lines => string.IsNullOrEmpty(m_Text) ? new string[0] : m_Text.Split('\n');
 		public float preferredWidth => Lines.Select(l => l.TrimEnd('\r').Length).DefaultIfEmpty(0).Max() * m_FontSize * 0.55f;
@@ -30,7 +29,6 @@ namespace UnityEngine.UI
 		[SerializeField] Sprite m_Sprite;
 
 		public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
-		public float preferredWidth => m_Sprite != null ? m_Sprite.rect.width : 0f;
 		public float preferredHeight => m_Sprite != null ? m_Sprite.rect.height : 0f;
 
 		public void SetNativeSize()
