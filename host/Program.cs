@@ -56,6 +56,9 @@ public static class Host
 			List<MonoBehaviour> found = WNDMgr.Instance.GetFocusWND().GetComponentsInChildren<MonoBehaviour>().Where(c => c.GetType().Name == type).ToList();
 			if (found.Count == 0)
 				found = Sim.FindAll<MonoBehaviour>().Where(c => c.GetType().Name == type).ToList();
+			PropertyInfo instance = found.Count == 0 ? typeof(WND).Assembly.GetTypes().FirstOrDefault(t => t.Name == type)?.GetProperty("Instance", BindingFlags.Public | BindingFlags.Static) : null;
+			if (instance != null)
+				found.Add((MonoBehaviour)instance.GetValue(null));
 			if (n >= found.Count)
 				throw new ArgumentException("no active " + type + "#" + n);
 			target = found[n];
@@ -66,6 +69,24 @@ public static class Host
 			throw new MissingMethodException(target.GetType().Name, method);
 		object[] values = info.GetParameters().Select((p, i) => i < _args.Length ? Parse(_args[i], p.ParameterType) : p.DefaultValue).ToArray();
 		info.Invoke(target, values);
+	}
+
+	/// <summary>
+	/// The play field's part: makes Resources/Popup/NAME, a Popup or a plain panel, and calls its
+	/// Init. A delegate gets a callback that prints "NAME: parameter", or null for the word null.
+	/// </summary>
+	public static void Open(string _name, params string[] _args)
+	{
+		Type type = typeof(WND).Assembly.GetType("SOLVITIX." + _name) ?? throw new ArgumentException("no popup " + _name);
+		object popup = typeof(Popup).IsAssignableFrom(type)
+			? typeof(Popup).GetMethod("Make").MakeGenericMethod(type).Invoke(null, new object[] { _name })
+			: ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Popup/" + _name))).GetComponent(type);
+		MethodInfo info = type.GetMethods().Where(m => m.Name == "Init").OrderBy(m => m.DeclaringType == type ? 0 : 1).First();
+		object[] values = info.GetParameters().Select((p, i) => i < _args.Length && _args[i] == "null" ? null
+			: p.ParameterType == typeof(Action) ? new Action(() => Debug.Log(_name + ": " + p.Name))
+			: i < _args.Length ? Parse(_args[i], p.ParameterType)
+			: p.IsOptional ? p.DefaultValue : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray();
+		info.Invoke(popup, values);
 	}
 
 	private static object Parse(string _text, Type _type)
@@ -89,6 +110,7 @@ public static class Host
 			case "back": Sim.KeyUp(KeyCode.Escape); break;
 			case "next": Sim.KeyUp(KeyCode.Return); break;
 			case "click": Click(words[1], words.Skip(2).ToArray()); break;
+			case "open": Open(words[1], words.Skip(2).ToArray()); break;
 			case "tap": Sim.Tap(nums[0], nums[1]); break;
 			case "drag": Sim.Drag(nums[0], nums[1], nums[2]); break;
 			case "wait": Sim.Run(nums[0]); break;
@@ -97,7 +119,7 @@ public static class Host
 				Console.WriteLine(words.Length > 1 && go == null ? "no object " + words[1] : Sim.Describe(go));
 				return true;
 			case "quit": return false;
-			default: Console.WriteLine("commands: back, next, click [Type[#n].]Method [args], tap X Y, drag X Y DY, wait S, show [name], quit"); return true;
+			default: Console.WriteLine("commands: back, next, click [Type[#n].]Method [args], open NAME [args], tap X Y, drag X Y DY, wait S, show [name], quit"); return true;
 		}
 		Sim.Run(SETTLE_TIME);
 		return true;
