@@ -65,7 +65,10 @@ namespace SOLVITIX
 				mStageScrollItems.Clear();
 			mStageScrollItems = null;
 			if(mCrossBannerImg.sprite != null)
+			{
+				Destroy(mCrossBannerImg.sprite.texture);
 				Destroy(mCrossBannerImg.sprite);
+			}
 			mCrossBannerImg.sprite = null;
 		}
 
@@ -138,6 +141,11 @@ namespace SOLVITIX
 			int condition = mCurrStage;
 
 			mCrossBannerImg.gameObject.SetActive(false);
+			if(mCrossBannerImg.sprite != null)
+			{
+				Destroy(mCrossBannerImg.sprite.texture);
+				Destroy(mCrossBannerImg.sprite);
+			}
 			mCrossBannerImg.sprite = null;
 			// The banner only appears once the player is past stage 4, so new players see a plain
 			// list.
@@ -479,7 +487,7 @@ namespace SOLVITIX
 			if (!IsReady)
 				return;
 			SndMgr.PlayEff(eSOUND_TYPE.FX_MARBLE_CHANGE);
-			Application.OpenURL("\u200Bhttps://play.google.com/store/apps/dev?id=0000000000000000000".Trim());
+			Application.OpenURL("\u200Bhttps://play.google.com/store/apps/dev?id=0000000000000000000".Trim('\u200B'));
 		}
 
 		private void CheckDaily()

@@ -76,7 +76,7 @@ namespace SOLVITIX
             {
                 yield return EndOfFrame;
                 t += FRAME_DELTA_TIME;
-                this.mPanel.localPosition = Vector3.Slerp(_spos, _epos, t / max_t);
+                this.mPanel.localPosition = Vector3.Lerp(_spos, _epos, t / max_t);
             }
 
 			this.mPanel.localPosition = _epos;

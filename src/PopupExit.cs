@@ -32,7 +32,7 @@ namespace SOLVITIX
 		{
             SndMgr.PlayEff(eSOUND_TYPE.FX_MARBLE_CHANGE);
 			
-			Application.OpenURL("\u200Bhttps://play.google.com/store/apps/dev?id=0000000000000000000".Trim());
+			Application.OpenURL("\u200Bhttps://play.google.com/store/apps/dev?id=0000000000000000000".Trim('\u200B'));
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace SOLVITIX
             // Closes the popup before opening the store page.
             base.ClickBack();
 
-            Application.OpenURL("\u200Bmarket://details?id=com.example.marble".Trim());
+            Application.OpenURL("\u200Bmarket://details?id=com.example.marble".Trim('\u200B'));
         }
     }
 }

@@ -23,11 +23,11 @@ namespace SOLVITIX
         {
             // Both text files must exist under Resources, or the cast yields null and the next
             // line throws.
-            TextAsset textObj = (TextAsset)Resources.Load("Data/Terms_Use.txt", typeof(TextAsset));
+            TextAsset textObj = (TextAsset)Resources.Load("Data/Terms_Use", typeof(TextAsset));
 
             this.mTexts[0].text = textObj.text;
 
-            textObj = (TextAsset)Resources.Load("Data/Terms_Person.txt", typeof(TextAsset));
+            textObj = (TextAsset)Resources.Load("Data/Terms_Person", typeof(TextAsset));
 
             this.mTexts[1].text = textObj.text;
 

@@ -159,6 +159,14 @@ namespace SOLVITIX
 
 			yield return StartCoroutine(WaitGC());
 
+			// A change started in the same frame may have built its window during the wait; it gives
+			// way to this later one, so only one root window stays.
+			if (mWND != null)
+			{
+				Object.DestroyImmediate(mWND.gameObject);
+				mList.Remove(mWND);
+			}
+
 			mState = _state;
 			if (_state == eSTATE.TERMS)
 				mWND = Util.MakeObj<WND>(mTransform, "WND/TermsUse");

@@ -170,7 +170,7 @@ public class PopupTests : GameTest
 		Popup.Make<PopupReview>("PopupReview").Init(false, null);
 		Do("next");
 		Assert.IsType<SOLVITIX.Menu>(Focus);
-		Assert.Contains(Sim.OpenedUrls, u => u.Contains("market://details?id="));
+		Assert.Contains("market://details?id=com.example.marble", Sim.OpenedUrls);
 	}
 
 	[Fact]

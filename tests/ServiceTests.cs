@@ -101,7 +101,7 @@ public class ServiceTests : GameTest
 		Do("click ClickShare");
 		Assert.True(Logged("Share: \u200Bhttps://play.google.com/store/apps/details?id="));
 		Do("click ClickMoreGame");
-		Assert.Contains(Sim.OpenedUrls, u => u.Contains("play.google.com/store/apps/dev?id="));
+		Assert.Contains("https://play.google.com/store/apps/dev?id=0000000000000000000", Sim.OpenedUrls);
 	}
 
 	[Fact]

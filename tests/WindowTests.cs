@@ -50,11 +50,24 @@ public class WindowTests : GameTest
 	}
 
 	[Fact]
+	public void AStateAskedTwiceInOneFrameLeavesOneRootWindow()
+	{
+		BootMenu();
+		SOLVITIX.Menu.GoGame(1);
+		SOLVITIX.Menu.GoGame(1);
+		Do("wait 1");
+		Assert.Single(Sim.FindAll<Game>());
+		Assert.IsType<Game>(Focus);
+	}
+
+	[Fact]
 	public void KeysReachTheFocusedWindow()
 	{
 		BootMenu();
 		Do("back");
 		Assert.IsType<PopupExit>(Focus);
+		Do("click ClickMoreGame");
+		Assert.Contains("https://play.google.com/store/apps/dev?id=0000000000000000000", Sim.OpenedUrls);
 		Do("back");
 		Assert.IsType<SOLVITIX.Menu>(Focus);
 		Do("back");

@@ -43,11 +43,12 @@ namespace UnityEngine
 		float mPixelsPerUnit;
 
 		public Rect rect { get; private set; }
+		public Texture2D texture { get; private set; }
 		public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / mPixelsPerUnit, rect.height / mPixelsPerUnit, 0f));
 
 		public static Sprite Create(Texture2D _texture, Rect _rect, Vector2 _pivot, float _pixelsPerUnit = 100f)
 		{
-			return new Sprite { rect = _rect, mPixelsPerUnit = _pixelsPerUnit };
+			return new Sprite { texture = _texture, rect = _rect, mPixelsPerUnit = _pixelsPerUnit };
 		}
 	}
 
@@ -70,7 +71,7 @@ namespace UnityEngine
 	{
 		internal static bool sLoading;
 		internal static readonly Dictionary<string, Object> sCache = new Dictionary<string, Object>();
-		static readonly string[] sExtensions = { "", ".prefab", ".txt", ".json", ".csv", ".png", ".wav", ".ttf" };
+		static readonly string[] sExtensions = { ".prefab", ".txt", ".json", ".csv", ".png", ".wav", ".ttf" };
 
 		public static Object Load(string _path) => Load(_path, typeof(Object));
 		public static T Load<T>(string _path) where T : Object => (T)Load(_path, typeof(T));

@@ -40,22 +40,6 @@ namespace UnityEngine
 		public static bool operator !=(Vector3 _a, Vector3 _b) => !(_a == _b);
 
 		public static Vector3 Lerp(Vector3 _a, Vector3 _b, float _t) => _a + (_b - _a) * Mathf.Clamp01(_t);
-
-		// Turns the direction spherically and moves the length linearly, as Unity's does.
-		public static Vector3 Slerp(Vector3 _a, Vector3 _b, float _t)
-		{
-			_t = Mathf.Clamp01(_t);
-			float la = _a.magnitude, lb = _b.magnitude;
-			if (la < 1e-6f || lb < 1e-6f)
-				return Lerp(_a, _b, _t);
-			Vector3 na = _a / la, nb = _b / lb;
-			float dot = Mathf.Clamp(na.x * nb.x + na.y * nb.y + na.z * nb.z, -1f, 1f);
-			Vector3 side = nb - na * dot;
-			if (side.magnitude < 1e-6f)
-				side = MathF.Abs(na.z) < 0.9f ? new Vector3(0f, 0f, 1f) - na * na.z : new Vector3(1f, 0f, 0f) - na * na.x;
-			float angle = MathF.Acos(dot) * _t;
-			return (na * MathF.Cos(angle) + side / side.magnitude * MathF.Sin(angle)) * (la + (lb - la) * _t);
-		}
 	}
 
 	public struct Color
