@@ -50,7 +50,7 @@ namespace SOLVITIX
 			{
                 if (i > 0)
                 {
-                    item = (RectTransform)Instantiate(this.mPrefabItem);
+                    item = Instantiate(this.mPrefabItem);
                     item.SetParent(this.mPrefabItem.parent);
                 }
                 item.localScale = Vector3.one;

@@ -69,14 +69,14 @@ namespace SOLVITIX
             }
 
             // Button index is language value minus 1, so value 1 checks button 0.
-            this.mButtons[(int)(byte)(PlayerData.LANGUAGE - 1)].IsCheck = true;
+            this.mButtons[(int)(PlayerData.LANGUAGE - 1)].IsCheck = true;
         }
 
         private void ClickButton(int _id)
         {
             // Only the selection and preview title change here. Texts are reloaded and saved when
             // the popup closes.
-            PlayerData.LANGUAGE = (eLANGUAGE_TYPE)(byte)(_id + 1);
+            PlayerData.LANGUAGE = (eLANGUAGE_TYPE)(_id + 1);
 
             for (int i = 0; i < this.mButtons.Count; i++)
             {
