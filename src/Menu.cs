@@ -138,8 +138,6 @@ namespace SOLVITIX
 			mCurrStage = PlayerData.GetCurrStage(mode);
 			int crossIdx = -1;
 
-			int condition = mCurrStage;
-
 			mCrossBannerImg.gameObject.SetActive(false);
 			if(mCrossBannerImg.sprite != null)
 			{
@@ -149,7 +147,7 @@ namespace SOLVITIX
 			mCrossBannerImg.sprite = null;
 			// The banner only appears once the player is past stage 4, so new players see a plain
 			// list.
-			if (condition > 4)
+			if (mCurrStage > 4)
 			{
 				mBannerInfo = GameBoost.BANNER;
 				if (!string.IsNullOrEmpty(mBannerInfo.img))
@@ -166,7 +164,7 @@ namespace SOLVITIX
 						mCrossBannerImg.transform.localScale = new Vector3(CROSS_BANNER_WIDTH / sp.bounds.size.x, CROSS_BANNER_HEIGHT / sp.bounds.size.y, 1f);
 						// The banner takes the row after the current stage's row; stage 9 gives
 						// index 2, after rows 0 and 1.
-						crossIdx = (condition - 1) / 4;
+						crossIdx = (mCurrStage - 1) / 4;
 					}
 				}
 			}
@@ -179,7 +177,7 @@ namespace SOLVITIX
 				lineNum++;
 			// Near the end of the list the banner moves up one row so it does not fall after the
 			// last stage row.
-			if (condition >= totalStageNum - 4)
+			if (mCurrStage >= totalStageNum - 4)
 				crossIdx--;
 
 			int iterStageNum = 1;

@@ -22,7 +22,7 @@ namespace SOLVITIX
 
 		private void OnFinish()
 		{
-			this.mText.text = string.Format("밸런스 데이터 로딩 완료");
+			this.mText.text = "밸런스 데이터 로딩 완료";
 			this.StartCoroutine(this.WaitForHide());
 		}
 
@@ -30,7 +30,6 @@ namespace SOLVITIX
 		{
 			yield return this.StartCoroutine(this.WaitForSeconds(1.0f));
 			this.Hide(false);
-			yield break;
 		}
 
 		private void OnError(string _error)

@@ -73,8 +73,6 @@ namespace SOLVITIX
             }
 
 			PopupIndicator.Instance.Hide();
-
-			yield break;
 		}
 	}
 }

@@ -161,8 +161,6 @@ namespace SOLVITIX
 
 			IsShow = false;
 			this.IsActive = false;
-
-            yield break;
         }
 	}
 }

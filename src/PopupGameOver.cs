@@ -60,8 +60,6 @@ namespace SOLVITIX
             this.mButtonGroup.SetActive(true);
 
             this.mLockObj.SetActive(false);
-
-            yield break;
         }
 
 		/// <summary>

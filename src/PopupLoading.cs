@@ -97,7 +97,7 @@ namespace SOLVITIX
                 {
                     // mGroupIndex is static, so the tutorial panel alternates 0,1,0,... across
                     // shows.
-                    this.mTutoGroups[i].SetActive(i == mGroupIndex ? true : false);
+                    this.mTutoGroups[i].SetActive(i == mGroupIndex);
                 }
 
                 // Zero makes Update take the start time on its first frame.

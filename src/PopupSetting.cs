@@ -113,7 +113,7 @@ namespace SOLVITIX
 
             PopupYesNo popup = PopupYesNo.Make();
 
-            popup.Init(string.Empty, TextData.GetText(64), new System.Action(this.LoadCloud));
+            popup.Init(string.Empty, TextData.GetText(64), this.LoadCloud);
         }
 
         /// <summary>

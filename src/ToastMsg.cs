@@ -70,7 +70,6 @@ namespace SOLVITIX
 
             float t = 0.0f;
             float max_t = 0.1f;
-            Color c = Color.white;
             while (t < max_t)
             {
                 yield return new WaitForEndOfFrame();
@@ -89,8 +88,6 @@ namespace SOLVITIX
             }
 
             this.mGo.SetActive(false);
-
-            yield break;
         }
 
         private void SetAlpha(float _a)
