@@ -369,9 +369,9 @@ namespace SOLVITIX
 			if (CheckEnableVideoAds())
 			{
 				PopupIndicator.Instance.Show();
-				Singleton<AdsMgr>.Instance.ShowRewardVideo((bool _b) =>
+				Singleton<AdsMgr>.Instance.ShowRewardVideo((bool _success) =>
 				{
-					if (_b)
+					if (_success)
 					{
 						PlayerData.AddGold(IAPData.FREE_BONUS_NUM);
 						PlayerData.Save();
@@ -433,9 +433,9 @@ namespace SOLVITIX
 			else
 			{
 				PopupIndicator.Instance.Show();
-				PlayerData.GameCenterLogin((bool _b) =>
+				PlayerData.GameCenterLogin((bool _success) =>
 				{
-					if (_b)
+					if (_success)
 					{
 						PlayerData.ReportLeaderboards(() =>
 						{
@@ -464,9 +464,9 @@ namespace SOLVITIX
 			else
 			{
 				PopupIndicator.Instance.Show();
-				PlayerData.GameCenterLogin((bool _b) =>
+				PlayerData.GameCenterLogin((bool _success) =>
 				{
-					if (_b)
+					if (_success)
 					{
 						PlayerData.ReportAchievements(() =>
 						{

@@ -34,10 +34,10 @@ namespace SOLVITIX
             this.SetImageOnOff(this.mImageFX, PlayerData.FX);
         }
 
-        private void SetImageOnOff(Image _img, bool _b)
+        private void SetImageOnOff(Image _img, bool _isOn)
         {
             // Off is shown by dimming the icon to 30% alpha, not by swapping sprites.
-            _img.color = _b ? Color.white : new Color(1.0f, 1.0f, 1.0f, 0.3f);
+            _img.color = _isOn ? Color.white : new Color(1.0f, 1.0f, 1.0f, 0.3f);
         }
 
         public void ClickBGM()

@@ -117,9 +117,9 @@ namespace SOLVITIX
 
                     // The indicator stays up until the ad reports back. Gold is granted only if
                     // the video reported success.
-                    Singleton<AdsMgr>.Instance.ShowRewardVideo((bool _b) =>
+                    Singleton<AdsMgr>.Instance.ShowRewardVideo((bool _success) =>
                     {
-                        if (_b)
+                        if (_success)
                         {
                             PlayerData.AddGold(IAPData.FREE_BONUS_NUM);
 
